@@ -1,0 +1,10 @@
+namespace Rendazo.ApplicationModel.AutomationId
+{
+    /// <summary>
+    /// Supplies automation identifiers for UI elements.
+    /// </summary>
+    public interface IAutomationIdProvider
+    {
+        void CreateAutomationIds();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Rendazo.ApplicationModel.Services
+{
+    public interface IPopupServiceActivated
+    {
+        void Activated();
+        void Deactivated();
+    }
+}

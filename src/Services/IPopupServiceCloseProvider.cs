@@ -1,0 +1,10 @@
+using System;
+
+namespace Rendazo.ApplicationModel.Services
+{
+    public interface IPopupServiceCloseProvider
+    {
+        event EventHandler<CloseEventArgs> ClosePopupServiceEvent;
+        void ClosePopupService(bool result);
+    }
+}

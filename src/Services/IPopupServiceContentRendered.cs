@@ -1,0 +1,7 @@
+namespace Rendazo.ApplicationModel.Services
+{
+    public interface IPopupServiceContentRendered
+    {
+        void ContentRendered();
+    }
+}
