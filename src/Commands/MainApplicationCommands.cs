@@ -1,9 +1,7 @@
-using Microsoft.Practices.Prism.Commands;
-
 namespace Rendazo.ApplicationModel.Commands
 {
     /// <summary>
-    /// Shared static Prism CompositeCommands, one set per AppDomain; executing one runs every
+    /// Shared static composite commands, one set per AppDomain; executing one runs every
     /// command registered into it. The instance constructor adds nothing, as all members are
     /// static.
     /// </summary>
@@ -11,15 +9,15 @@ namespace Rendazo.ApplicationModel.Commands
     {
         public MainApplicationCommands() { }
 
-        public static CompositeCommand SendModuleApplicationEventCommand { get; } = new CompositeCommand();
-        public static CompositeCommand ActivateModuleApplicationApplicationCommand { get; } = new CompositeCommand();
-        public static CompositeCommand ActivateModuleApplicationByNameApplicationCommand { get; } = new CompositeCommand();
-        public static CompositeCommand CloseModuleApplicationApplicationCommand { get; } = new CompositeCommand();
-        public static CompositeCommand CloseModuleApplicationByNameApplicationCommand { get; } = new CompositeCommand();
-        public static CompositeCommand CloseModuleApplicationByModelVisualizerApplicationCommand { get; } = new CompositeCommand();
-        public static CompositeCommand ChangeApplicationStyleCommand { get; } = new CompositeCommand();
-        public static CompositeCommand ExitApplicationCommand { get; } = new CompositeCommand();
-        public static CompositeCommand CloseAllModuleApplicationsCommand { get; } = new CompositeCommand();
-        public static CompositeCommand RaiseOnDeactivateCommand { get; } = new CompositeCommand();
+        public static CompositeCommandReplacement SendModuleApplicationEventCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement ActivateModuleApplicationApplicationCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement ActivateModuleApplicationByNameApplicationCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement CloseModuleApplicationApplicationCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement CloseModuleApplicationByNameApplicationCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement CloseModuleApplicationByModelVisualizerApplicationCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement ChangeApplicationStyleCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement ExitApplicationCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement CloseAllModuleApplicationsCommand { get; } = new CompositeCommandReplacement();
+        public static CompositeCommandReplacement RaiseOnDeactivateCommand { get; } = new CompositeCommandReplacement();
     }
 }

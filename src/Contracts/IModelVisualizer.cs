@@ -1,4 +1,3 @@
-using Rendazo.ApplicationModel.Constant;
 using Rendazo.ApplicationModel.ModelVisualization;
 using Rendazo.ApplicationModel.RegionContext;
 using Microsoft.Practices.Prism;

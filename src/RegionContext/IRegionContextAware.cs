@@ -1,4 +1,3 @@
-using Rendazo.ApplicationModel.Constant;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Regions;
 

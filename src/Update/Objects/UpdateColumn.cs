@@ -6,7 +6,6 @@ namespace Rendazo.ApplicationModel.Update.Objects
     using System.Data;
     using System.Data.SqlClient;
     using System.Globalization;
-    using Rendazo.ApplicationModel.Util;
 
     /// <summary>
     /// UpdateColumn is for generating update-scripts for the application database
