@@ -174,11 +174,11 @@ namespace Rendazo.ApplicationModel.Controls
             if (e == null) return;
 
             // WPF allows DialogResult only on a window opened with ShowDialog and throws
-            // otherwise, so Escape expects a modal window.
+            // otherwise, so it is set only while IsDialog.
             if (e.Key == Key.Escape)
             {
-                DialogResult = false;
-                Close();
+                if (IsDialog) DialogResult = false;
+                else Close();
                 e.Handled = true;
             }
         }
@@ -376,12 +376,11 @@ namespace Rendazo.ApplicationModel.Controls
 
         private void WindowMove_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            // Moves by shifting the Canvas.Left and Canvas.Top values attached to the window by
-            // the thumb's change.
+            // Moves the window by the thumb's change.
             if (!CanMove) return;
 
-            Canvas.SetLeft(this, Canvas.GetLeft(this) + e.HorizontalChange);
-            Canvas.SetTop(this, Canvas.GetTop(this) + e.VerticalChange);
+            Left += e.HorizontalChange;
+            Top += e.VerticalChange;
         }
         
         private void WindowResize_DragStarted(object sender, DragStartedEventArgs e)

@@ -639,25 +639,25 @@ namespace Rendazo.ApplicationModel.Services
       SubScribeToContentRenderedEvent(_window, contentRenderedViewModel);
       var sizeChanged = viewModel as IPopupserviceSizeChanged;
 
-      try
+      // Show returns immediately, so these handlers are detached when the popup window closes.
+      var window = _window;
+      EventHandler closedHandler = null;
+      closedHandler = (s, e) =>
       {
-        // Show returns immediately, so these handlers are detached before the user can resize;
-        // they only see sizes during first layout.
-        _window.SizeChanged += OnWindow_SizeChanged;
-        if (sizeChanged != null)
-        {
-          sizeChanged.ChangeSize += OnViewModel_ChangeSize;
-        }
-        _window.Show();
-      }
-      finally
-      {
-        _window.SizeChanged -= OnWindow_SizeChanged;
+        window.Closed -= closedHandler;
+        window.SizeChanged -= OnWindow_SizeChanged;
         if (sizeChanged != null)
         {
           sizeChanged.ChangeSize -= OnViewModel_ChangeSize;
         }
+      };
+      window.Closed += closedHandler;
+      window.SizeChanged += OnWindow_SizeChanged;
+      if (sizeChanged != null)
+      {
+        sizeChanged.ChangeSize += OnViewModel_ChangeSize;
       }
+      window.Show();
     }
     /// <summary>
     /// Subs the scribe to closed event.

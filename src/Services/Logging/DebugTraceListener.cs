@@ -23,17 +23,16 @@ namespace Rendazo.ApplicationModel.Services.Logging
     }
 
     /// <summary>
-    /// Write and WriteLine discard output, so this listener consumes entries without producing any
-    /// text.
+    /// Write and WriteLine send the text to the debug output.
     /// </summary>
     public override void Write(string message)
     {
-      
+      Debug.Write(message);
     }
 
     public override void WriteLine(string message)
     {
-      
+      Debug.WriteLine(message);
     }
   }
 }

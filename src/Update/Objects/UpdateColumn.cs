@@ -384,9 +384,7 @@ namespace Rendazo.ApplicationModel.Update.Objects
                     
                     break;
                 default:
-                    // The message names AlterColumnString although it is thrown from the drop
-                    // script builder.
-                    throw new Exception("AlterColumnString is not implemented for this provider: " + this.Parent.Provider);
+                    throw new Exception("DropColumnString is not implemented for this provider: " + this.Parent.Provider);
             }
 
             return result; 

@@ -140,6 +140,8 @@ namespace Rendazo.ApplicationModel.Update.Objects
         /// <returns>A string with the constructed "drop foreign key constraint" script in standard sql</returns>
         public string DropFKString()
         {
+            this.BuildName();
+
             string result;
 
             switch (this.Parent.Provider)
@@ -147,7 +149,7 @@ namespace Rendazo.ApplicationModel.Update.Objects
                 case "System.Data.SqlClient":
                     if (!string.IsNullOrEmpty(Parent.DBSchema))
                     {
-                        // Uses the stored _name without rebuilding it, so DropFK must run before
+                        // The name is rebuilt from the current fields, so DropFK must run before
                         // any column field is changed or the drop targets a name that does not
                         // exist.
                         result = string.Format(CultureInfo.InvariantCulture, "ALTER TABLE [{2}].[{0}] DROP [{1}];", this.FKTable, this._name, this.Parent.DBSchema);

@@ -118,6 +118,8 @@ namespace Rendazo.ApplicationModel.Update.Objects
         /// <returns>A string with the constructed "drop primary key constraint" script in standard sql</returns>
         public string DropPKString()
         {
+            this.BuildName();
+
             string result;
 
             switch (this.Parent.Provider)
@@ -125,9 +127,8 @@ namespace Rendazo.ApplicationModel.Update.Objects
                 case "System.Data.SqlClient":
                     if (!string.IsNullOrEmpty(this.Parent.DBSchema))
                     {
-                        // Relies on _name from an earlier BuildName call, made by CreatePKString
-                        // or by reading Name; if neither has run, _name is null and the drop names
-                        // an empty constraint.
+                        // The name is built from Parent.Name and PKColumn, as CreatePKString does,
+                        // so a key that was never created here is dropped under its own name.
                         result = string.Format(CultureInfo.InvariantCulture, "ALTER TABLE [{2}].[{0}] DROP [{1}];", this.Parent.Name, this._name, this.Parent.DBSchema);
                     }
                     else
