@@ -8,8 +8,9 @@ namespace Rendazo.ApplicationModel.Controls
         #region Construction and Disposition
 
         /// <summary>
-        /// InitializeComponent builds the XAML tree; its bindings read Header, Description and
-        /// AdditionalInfo from the DataContext.
+        /// InitializeComponent builds the XAML tree; its bindings read HeaderIcon, Header,
+        /// Description, AdditionalInfo, Options, ShowCancelButton, AbschaltbarCheckbox and
+        /// AbschaltbarChecked from the DataContext, and its buttons run SelectOptionCommand.
         /// </summary>
         public DialogBoxView()
         {
