@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Input;
+using Rendazo.ApplicationModel.Commands;
+using Xunit;
+
+namespace Rendazo.ApplicationModel.Tests
+{
+    public class CommandTests
+    {
+        [Fact]
+        public void AsyncCanExecuteAnswersFalseFirstThenTheBackgroundResult()
+        {
+            var command = new AsyncCanExecuteDelegateCommand<string>(_ => { }, parameter => parameter == "ja");
+            var changed = new ManualResetEventSlim();
+            EventHandler handler = (s, e) => changed.Set();
+            command.CanExecuteChanged += handler;
+
+            Assert.False(command.CanExecute("ja"));
+            Assert.True(changed.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(command.CanExecute("ja"));
+
+            changed.Reset();
+            command.RaiseCanExecuteChanged();
+            Assert.False(command.CanExecute("nein"));
+            Assert.True(changed.Wait(TimeSpan.FromSeconds(10)));
+            Assert.False(command.CanExecute("nein"));
+            GC.KeepAlive(handler);
+        }
+
+        [Fact]
+        public void AsyncExecuteRunsTheActionOffTheCallingThread()
+        {
+            int actionThread = 0;
+            var done = new ManualResetEventSlim();
+            var command = new AsyncExecuteDelegateCommand<string>(_ => { actionThread = Thread.CurrentThread.ManagedThreadId; done.Set(); });
+
+            command.Execute("los");
+
+            Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, actionThread);
+        }
+
+        [Fact]
+        public void DelegateCommandReplacementUsesItsCurrentDelegatesAndAnnouncesOnlyChanges()
+        {
+            var calls = new List<string>();
+            var command = new DelegateCommandReplacement<string>(calls.Add, _ => false);
+            int activeChanges = 0;
+            command.IsActiveChanged += (s, e) => activeChanges++;
+
+            Assert.False(((ICommand)command).CanExecute("a"));
+            command.CanExecute = null;
+            command.Execute = parameter => calls.Add("neu " + parameter);
+            Assert.True(((ICommand)command).CanExecute("a"));
+            ((ICommand)command).Execute("a");
+            command.IsActive = true;
+            command.IsActive = true;
+
+            Assert.Equal(new[] { "neu a" }, calls);
+            Assert.Equal(1, activeChanges);
+        }
+
+        [Fact]
+        public void CompositeCommandNeedsEverySubcommandAndRunsThemInOrder()
+        {
+            var calls = new List<string>();
+            var composite = new CompositeCommandReplacement();
+            var first = new DelegateCommandReplacement<string>(parameter => calls.Add("1" + parameter));
+            var second = new DelegateCommandReplacement<string>(parameter => calls.Add("2" + parameter), _ => false);
+
+            Assert.False(((ICommand)composite).CanExecute("x"));
+            composite.RegisterCommand(first);
+            Assert.True(((ICommand)composite).CanExecute("x"));
+            composite.RegisterCommand(second);
+            Assert.False(((ICommand)composite).CanExecute("x"));
+            Assert.Throws<InvalidOperationException>(() => composite.RegisterCommand(first));
+
+            composite.Execute("x");
+
+            Assert.Equal(new[] { "1x", "2x" }, calls);
+        }
+
+        [Fact]
+        public void MainApplicationCommandsAreSharedByEveryCaller()
+        {
+            var closed = new List<string>();
+            var command = new DelegateCommandReplacement<string>(closed.Add);
+            MainApplicationCommands.ExitApplicationCommand.RegisterCommand(command);
+            try
+            {
+                MainApplicationCommands.ExitApplicationCommand.Execute("Ende");
+            }
+            finally
+            {
+                MainApplicationCommands.ExitApplicationCommand.UnregisterCommand(command);
+            }
+
+            Assert.Equal(new[] { "Ende" }, closed);
+        }
+    }
+}
