@@ -60,8 +60,6 @@ namespace Rendazo.ApplicationModel.Tests
 
         public void Dispose()
         {
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             Directory.Delete(_folder, true);
         }
     }

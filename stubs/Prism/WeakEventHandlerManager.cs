@@ -35,21 +35,10 @@ namespace Microsoft.Practices.Prism.Commands
                 return;
             }
 
-            var live = new List<EventHandler>();
-            handlers.RemoveAll(reference =>
+            handlers.RemoveAll(reference => !(reference.Target is EventHandler));
+            foreach (WeakReference reference in handlers.ToArray())
             {
-                var handler = reference.Target as EventHandler;
-                if (handler != null)
-                {
-                    live.Add(handler);
-                }
-
-                return handler == null;
-            });
-
-            foreach (EventHandler handler in live)
-            {
-                handler(sender, EventArgs.Empty);
+                (reference.Target as EventHandler)?.Invoke(sender, EventArgs.Empty);
             }
         }
     }
