@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Rendazo.ApplicationModel.Commands;
 using Xunit;
@@ -10,21 +11,24 @@ namespace Rendazo.ApplicationModel.Tests
     public class CommandTests
     {
         [Fact]
-        public void AsyncCanExecuteAnswersFalseFirstThenTheBackgroundResult()
+        public async Task AsyncCanExecuteAnswersFalseFirstThenTheBackgroundResult()
         {
+            // Awaited, not waited on: a handler may be posted to this test's synchronization
+            // context, whose only thread must stay free for it.
             var command = new AsyncCanExecuteDelegateCommand<string>(_ => { }, parameter => parameter == "ja");
-            var changed = new ManualResetEventSlim();
-            EventHandler handler = (s, e) => changed.Set();
+            var changed = new SemaphoreSlim(0);
+            EventHandler handler = (s, e) => changed.Release();
             command.CanExecuteChanged += handler;
 
             Assert.False(command.CanExecute("ja"));
-            Assert.True(changed.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
             Assert.True(command.CanExecute("ja"));
 
-            changed.Reset();
             command.RaiseCanExecuteChanged();
             Assert.False(command.CanExecute("nein"));
-            Assert.True(changed.Wait(TimeSpan.FromSeconds(10)));
+            // The change RaiseCanExecuteChanged raised, then the one the background check raises.
+            Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
+            Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
             Assert.False(command.CanExecute("nein"));
             GC.KeepAlive(handler);
         }

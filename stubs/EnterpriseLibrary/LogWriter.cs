@@ -1,5 +1,7 @@
 // Stand-in for Enterprise Library 5's LogWriter and static Logger
-// (Microsoft.Practices.EnterpriseLibrary.Logging), which no registry here serves.
+// (Microsoft.Practices.EnterpriseLibrary.Logging), its ILogFilter (...Logging.Filters),
+// ILogFormatter (...Logging.Formatters) and CustomTraceListener (...Logging.TraceListeners),
+// which no registry here serves.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
