@@ -34,9 +34,9 @@ namespace Rendazo.ApplicationModel.Tests
             CloseEventArgs received = null;
             viewModel.ClosePopupServiceEvent += (s, e) => received = e;
 
-            viewModel.ClosePopupService(false);
+            viewModel.ClosePopupService(true);
 
-            Assert.False(received.DialogResult);
+            Assert.True(received.DialogResult);
         }
 
         [Fact]

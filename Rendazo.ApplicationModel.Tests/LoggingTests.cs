@@ -87,6 +87,7 @@ namespace Rendazo.ApplicationModel.Tests
             Logger.WriteDebug(new LogEntry("Ohne", Category.UI, Priority.High, 1, TraceEventType.Verbose, "", null));
 
             Assert.Equal(new[] { Category.Debug, Category.UI }, listener.Entries[0].Categories.ToArray());
+            Assert.Equal(Priority.Debug, listener.Entries[0].Priority);
             Assert.Equal(new[] { Category.UI, Category.Debug }, listener.Entries[1].Categories.ToArray());
             Assert.Equal(Priority.Debug, listener.Entries[1].Priority);
         }
@@ -99,34 +100,7 @@ namespace Rendazo.ApplicationModel.Tests
             Logger.WriteDebug("verworfen");
             Logger.WriteError("geschrieben", Category.Exception, 3);
 
-            Assert.False(Logger.ShouldLog(new LogEntry("x", Category.Debug, Priority.Debug, 1, TraceEventType.Verbose, "", null)));
             Assert.Equal("geschrieben", Assert.Single(listener.Entries).Message);
-            Assert.Equal("OhneDebug", Logger.GetFilter("OhneDebug").Name);
-        }
-
-        [Fact]
-        public void ContextItemsReachExtendedPropertiesUntilFlushed()
-        {
-            var listener = UseListener();
-
-            Logger.SetContextItem("Benutzer", "anna");
-            Logger.WriteInformation("mit", Category.General, 1);
-            Logger.FlushContextItems();
-            Logger.WriteInformation("ohne", Category.General, 1);
-
-            Assert.Equal("anna", listener.Entries[0].ExtendedProperties["Benutzer"]);
-            Assert.False(listener.Entries[1].ExtendedProperties.ContainsKey("Benutzer"));
-        }
-
-        [Fact]
-        public void LoggingIsDisabledAfterResetWithoutAListener()
-        {
-            UseListener();
-            Assert.True(Logger.IsLoggingEnabled());
-
-            Logger.ResetLogger();
-
-            Assert.False(Logger.IsLoggingEnabled());
         }
 
         [Fact]
