@@ -53,6 +53,34 @@ namespace Rendazo.ApplicationModel.Tests
             }
         }
 
+        public class SkriptUpdate : DatabaseUpdateBase
+        {
+            public SkriptUpdate(string providerName, string connectionString, string skript) : base(providerName, connectionString)
+            {
+                Skript = skript;
+            }
+
+            [UpdateInfo("1.0", "1.1", "1")]
+            public string Skript;
+        }
+
+        [Theory]
+        [InlineData("System.Data.SqlServerCe.4.0", "CREATE TABLE [Skript] ([Id] INTEGER);\r\nINSERT INTO [Skript] VALUES (1)")]
+        [InlineData("System.Data.SqlClient", "CREATE TABLE [Skript] ([Id] INTEGER)\r\nGO\r\nINSERT INTO [Skript] VALUES (1)")]
+        public void AScriptStepRunsEachStatementInItsProvidersForm(string providerName, string skript)
+        {
+            using (var database = new SqliteDatabase())
+            {
+                SqliteDatabase.Register(providerName);
+                var provider = new DatabaseUpdateProvider<SkriptUpdate>(new SkriptUpdate(providerName, database.ConnectionString, skript));
+
+                Assert.True(provider.UpdateDatabase());
+
+                Assert.Equal(1L, database.Scalar("SELECT COUNT(*) FROM [Skript] WHERE [Id] = 1"));
+                Assert.Equal("1.1", database.Scalar("SELECT [Version] FROM [Version] WHERE [Modul] = 'Datenbank'"));
+            }
+        }
+
         [Fact]
         public void UpdateDatabaseRunsTheChainFromTheStoredVersion()
         {

@@ -18,9 +18,7 @@ namespace Rendazo.ApplicationModel.Tests
 
         public SqliteDatabase(string databaseVersion = "1.0", string unlimited = "1", string openCounter = "5")
         {
-            DbProviderFactories.RegisterDbProvider(new DbProviderFactoryDescription(
-                "SQLite Data Provider", "Mono's SQLite provider", ProviderInvariant,
-                "Mono.Data.Sqlite.SqliteFactory, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756"));
+            Register(ProviderInvariant);
             Directory.CreateDirectory(_folder);
             ConnectionString = "Data Source=" + Path.Combine(_folder, "test.db");
             Execute("CREATE TABLE [Version] ([Modul] TEXT, [Version] TEXT)");
@@ -29,6 +27,16 @@ namespace Rendazo.ApplicationModel.Tests
         }
 
         public string ConnectionString { get; }
+
+        /// <summary>
+        /// Registers Mono.Data.Sqlite's factory under the given invariant name.
+        /// </summary>
+        public static void Register(string invariant)
+        {
+            DbProviderFactories.RegisterDbProvider(new DbProviderFactoryDescription(
+                "SQLite Data Provider", "Mono's SQLite provider", invariant,
+                "Mono.Data.Sqlite.SqliteFactory, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756"));
+        }
 
         public IDbConnection Open()
         {
