@@ -23,13 +23,18 @@ namespace Rendazo.ApplicationModel.Tests
             Assert.False(command.CanExecute("ja"));
             Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
             Assert.True(command.CanExecute("ja"));
+            // Each parameter gets its own check and result.
+            Assert.False(command.CanExecute("nein"));
+            Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
+            Assert.False(command.CanExecute("nein"));
+            Assert.True(command.CanExecute("ja"));
 
             command.RaiseCanExecuteChanged();
-            Assert.False(command.CanExecute("nein"));
+            Assert.False(command.CanExecute("ja"));
             // The change RaiseCanExecuteChanged raised, then the one the background check raises.
             Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
             Assert.True(await changed.WaitAsync(TimeSpan.FromSeconds(10)));
-            Assert.False(command.CanExecute("nein"));
+            Assert.True(command.CanExecute("ja"));
             GC.KeepAlive(handler);
         }
 
@@ -82,8 +87,14 @@ namespace Rendazo.ApplicationModel.Tests
             Assert.Throws<InvalidOperationException>(() => composite.RegisterCommand(first));
 
             composite.Execute("x");
+            // A subcommand that unregisters itself while the composite runs.
+            DelegateCommandReplacement<string> closing = null;
+            closing = new DelegateCommandReplacement<string>(parameter => { calls.Add("3" + parameter); composite.UnregisterCommand(closing); });
+            composite.RegisterCommand(closing);
+            composite.Execute("y");
+            composite.Execute("z");
 
-            Assert.Equal(new[] { "1x", "2x" }, calls);
+            Assert.Equal(new[] { "1x", "2x", "1y", "2y", "3y", "1z", "2z" }, calls);
         }
 
         [Fact]

@@ -13,10 +13,10 @@ namespace Rendazo.ApplicationModel.Commands
     public class AsyncDelegateCommandBase<T> : ICommand
     {
         /// <summary>
-        /// Cached CanExecute result; null means not yet computed or cleared by Reset or
-        /// RaiseCanExecuteChanged.
+        /// Cached CanExecute results by parameter; a missing entry means not yet computed. Reset and
+        /// RaiseCanExecuteChanged replace the whole cache, so a check still running fills the old one.
         /// </summary>
-        private bool? _canExecuteResult;
+        private Dictionary<Tuple<T>, bool> _canExecuteResults = new Dictionary<Tuple<T>, bool>();
 
         #region Properties
 
@@ -55,19 +55,25 @@ namespace Rendazo.ApplicationModel.Commands
         }
 
         /// <summary>
-        /// The first query returns false and starts a background check; after it completes and
-        /// CanExecuteChanged fires, later queries return the cached value.
+        /// The first query for a parameter returns false and starts a background check; after it
+        /// completes and CanExecuteChanged fires, later queries for that parameter return the cached
+        /// value.
         /// </summary>
         protected bool DoCanExecuteAsync(object parameter)
         {
-            if (_canExecuteResult == null)
+            var arg = (T)parameter;
+            var results = _canExecuteResults;
+            bool result;
+            lock (results)
             {
-                var arg = (T)parameter;
-                Check(arg);
-                return false;
+                if (results.TryGetValue(Tuple.Create(arg), out result))
+                {
+                    return result;
+                }
             }
 
-            return _canExecuteResult.Value;
+            Check(arg, results);
+            return false;
         }
 
         /// <summary>
@@ -86,15 +92,19 @@ namespace Rendazo.ApplicationModel.Commands
 
         public void Reset()
         {
-            _canExecuteResult = null;
+            _canExecuteResults = new Dictionary<Tuple<T>, bool>();
         }
 
-        private async void Check(T args)
+        private async void Check(T args, Dictionary<Tuple<T>, bool> results)
         {
             // The predicate runs on a thread pool thread, so it must not touch objects bound to
             // the UI thread.
             var task = Task.Run(() => CanExecuteMethod(args));
-            _canExecuteResult = await task.ConfigureAwait(false);
+            var result = await task.ConfigureAwait(false);
+            lock (results)
+            {
+                results[Tuple.Create(args)] = result;
+            }
             // Notifies subscribers so they query CanExecute again and now read the cached result.
             WeakEventHandlerManager.CallWeakReferenceHandlers(this, _canExecuteChangedHandlers);
         }
@@ -121,7 +131,7 @@ namespace Rendazo.ApplicationModel.Commands
         {
             // Clearing the cache makes the next CanExecute start a fresh background check and
             // report false until it finishes.
-            this._canExecuteResult = null;
+            this._canExecuteResults = new Dictionary<Tuple<T>, bool>();
             WeakEventHandlerManager.CallWeakReferenceHandlers(this, this._canExecuteChangedHandlers);
         }
     }

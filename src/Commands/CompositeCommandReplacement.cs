@@ -55,8 +55,9 @@ namespace Rendazo.ApplicationModel.Commands
 
         public void Execute(object parameter)
         {
-                // Runs every subcommand in registration order without checking its CanExecute.
-                foreach (ICommand command in Subcommands)
+                // Runs every subcommand in registration order without checking its CanExecute. A
+                // copy is run through, so a subcommand may register or unregister commands.
+                foreach (ICommand command in new List<ICommand>(Subcommands))
                 {
                     command.Execute(parameter);
                 }
