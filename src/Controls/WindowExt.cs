@@ -396,7 +396,10 @@ namespace Rendazo.ApplicationModel.Controls
         {
             // Both new sizes must stay at or above MinWidth and MinHeight, otherwise the whole
             // step is dropped. Example: ActualWidth 400, MinWidth 300 and a horizontal change of
-            // -150 give 250, so neither width nor height changes.
+            // -150 give 250, so neither width nor height changes. Nothing happens while CanResize
+            // is false.
+            if (!CanResize) return;
+
             var newHeight = ActualHeight + e.VerticalChange;
             var newWidth = ActualWidth + e.HorizontalChange;
 

@@ -639,12 +639,14 @@ namespace Rendazo.ApplicationModel.Services
       SubScribeToContentRenderedEvent(_window, contentRenderedViewModel);
       var sizeChanged = viewModel as IPopupserviceSizeChanged;
 
-      // Show returns immediately, so these handlers are detached when the popup window closes.
+      // Show returns immediately, so these handlers are detached when the popup window closes,
+      // and the popup's end is reported then, whatever the view model implements.
       var window = _window;
       EventHandler closedHandler = null;
       closedHandler = (s, e) =>
       {
         window.Closed -= closedHandler;
+        PopupService.InformOthers(this, DialogStatus.PopupEnde, window.Title, window.DialogResult);
         window.SizeChanged -= OnWindow_SizeChanged;
         if (sizeChanged != null)
         {
@@ -684,9 +686,6 @@ namespace Rendazo.ApplicationModel.Services
                     _handlerActivated = null;
                     window.Deactivated -= _handlerDeactivated;
                     _handlerDeactivated = null;
-                    // Sends PopupEnde for dialogs too, after the dialog path has already sent
-                    // DialogEnde.
-                    PopupService.InformOthers(this, DialogStatus.PopupEnde, window.Title, window.DialogResult);
                     view.OnClosed(window.DialogResult);
 
                     if (closeAction != null)

@@ -389,10 +389,10 @@ namespace Rendazo.ApplicationModel.Services.Logging
         /// </summary>
         public static void ResetLogger()
         {
-            // Reset runs before Dispose, so the writer that gets disposed is whatever
-            // Logger.Writer returns once the reset has completed.
-            Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Reset();
+            // The writer in use is disposed before the reset, so the writer that a later entry
+            // creates stays usable.
             Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Writer.Dispose();
+            Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Reset();
         }
 
         public static void WriteAssert(object message)
