@@ -18,6 +18,10 @@ namespace Rendazo.ApplicationModel.Tests
             Assert.Equal("[Id] int IDENTITY(1,2) NOT NULL", new UpdateColumn("Id", table, "int") { Identity = true, IdentityStart = 1, IdentityStep = 2, Nullable = false }.GetColumConstructor());
             Assert.Equal("[Name] nvarchar(80)  NULL", new UpdateColumn("Name", table, "nvarchar", 80).GetColumConstructor());
             Assert.Equal("[Betrag] numeric(10,3)  NULL", new UpdateColumn("Betrag", table, "numeric", 10, 3).GetColumConstructor());
+            // Sizes of other types, as a column read from the database has them.
+            Assert.Equal("[Kurz] varchar(20)  NULL", new UpdateColumn("Kurz", table, "varchar", 20).GetColumConstructor());
+            Assert.Equal("[Preis] decimal(10,3)  NULL", new UpdateColumn("Preis", table, "decimal", 10, 3).GetColumConstructor());
+            Assert.Equal("[Text] nvarchar(max)  NULL", new UpdateColumn("Text", table, "nvarchar", -1).GetColumConstructor());
         }
 
         [Fact]
@@ -47,7 +51,7 @@ namespace Rendazo.ApplicationModel.Tests
             Assert.Equal("ALTER TABLE [dbo].[Bestellung] DROP [PK_Bestellung_Id];", primaryKey.DropPKString());
             Assert.Equal("ALTER TABLE [dbo].[Bestellung] DROP [FK_Bestellung_KundeId_Kunde_Id];", foreignKey.DropFKString());
             Assert.Equal("ALTER TABLE [dbo].[Bestellung] ADD CONSTRAINT [PK_Bestellung_Id] PRIMARY KEY ([Id]);", primaryKey.CreatePKString());
-            Assert.Equal("ALTER TABLE [dbo].[Bestellung] ADD CONSTRAINT [FK_Bestellung_KundeId_Kunde_Id] FOREIGN KEY ([KundeId]) REFERENCES [Kunde]([Id]) ON DELETE NO ACTION ON UPDATE NO ACTION;", foreignKey.CreateFKString());
+            Assert.Equal("ALTER TABLE [dbo].[Bestellung] ADD CONSTRAINT [FK_Bestellung_KundeId_Kunde_Id] FOREIGN KEY ([KundeId]) REFERENCES [dbo].[Kunde]([Id]) ON DELETE NO ACTION ON UPDATE NO ACTION;", foreignKey.CreateFKString());
 
             table.Provider = SqlServerCe;
             Assert.Equal("ALTER TABLE [Bestellung] ADD CONSTRAINT [PK_Bestellung_Id] PRIMARY KEY ([Id]);", primaryKey.CreatePKString());
@@ -75,14 +79,20 @@ namespace Rendazo.ApplicationModel.Tests
             {
                 command.CommandText = "CREATE TABLE [Kunde] ([Id] INTEGER, [Name] TEXT); INSERT INTO [Kunde] VALUES (1, 'Anna');";
                 command.ExecuteNonQuery();
-                var column = new UpdateColumn("Name", new UpdateTable { Name = "Kunde", Provider = SqlServerCe, DbCommand = command }, "nvarchar");
+                var table = new UpdateTable { Name = "Kunde", Provider = SqlServerCe, DbCommand = command };
+                var column = new UpdateColumn("Name", table, "nvarchar");
+                var identity = new UpdateColumn("Id", table, "int") { Identity = true, IdentityStart = 1, IdentityStep = 1 };
 
                 column.RenameColumn("Vorname");
+                identity.RenameColumn("Nr");
 
-                command.CommandText = "SELECT [Vorname] FROM [Kunde] WHERE [Id] = 1";
+                command.CommandText = "SELECT [Vorname] FROM [Kunde] WHERE [Nr] = 1";
                 Assert.Equal("Anna", command.ExecuteScalar());
                 command.CommandText = "SELECT COUNT(*) FROM pragma_table_info('Kunde') WHERE [name] = 'Name'";
                 Assert.Equal(0L, command.ExecuteScalar());
+                // The renamed identity column is added without a second identity.
+                command.CommandText = "SELECT [type] FROM pragma_table_info('Kunde') WHERE [name] = 'Nr'";
+                Assert.Equal("int", (string)command.ExecuteScalar(), ignoreCase: true);
             }
         }
     }

@@ -50,7 +50,8 @@ namespace Rendazo.ApplicationModel.DbProviderFactoryRepository
 
         private static Type TypeResolver(System.Reflection.Assembly assembly, string s, bool arg3)
         {
-            return assembly.GetType(s);
+            // A type name without an assembly part comes with no assembly and stays unresolved.
+            return assembly?.GetType(s);
         }
 
         private static System.Reflection.Assembly AssemblyResolver(System.Reflection.AssemblyName assemblyName)

@@ -187,6 +187,7 @@ public class DatabaseUpdateBase : IDatabaseUpdate
 			}
 			catch (Exception exception)
 			{
+				connection.Dispose();
 				throw new Exception("Fehler beim öffnen der Datenbankverbindung", exception);
 			}
 		}
@@ -237,6 +238,7 @@ public class DatabaseUpdateBase : IDatabaseUpdate
 		}
 
 		bool foundFollower = true;
+		this.IsMajorUpgrade = false;
 		// Builds the chain from the stored version. For example, 1.0 with steps 1.0→1.1 and
 		// 1.1→2.0 yields both, in that order. Steps must not lead back to an earlier version, or
 		// this loop never ends.

@@ -241,18 +241,19 @@ namespace Rendazo.ApplicationModel.Update.Objects
         /// <returns>A string with the constructor part of standard sql "create table" & "alter table" scripts</returns>
         public string GetColumConstructor()
         {
-            // Only numeric and nvarchar get a size suffix; every other type is written bare, so a
-            // type such as varchar or decimal loses its length or precision here.
+            // Numeric types get precision and scale, character and binary types their length (a
+            // length of -1, as the database reports for max, is written as max); every other type
+            // is written bare.
             string datetype = string.Empty;
 
-            if (this.DataType == "numeric")
+            if (this.DataType == "numeric" || this.DataType == "decimal")
             {
                 datetype = string.Format(CultureInfo.InvariantCulture, "({0},{1})", this.Precision, this.Scale);
             }
 
-            if (this.DataType == "nvarchar")
+            if (new[] { "nvarchar", "varchar", "nchar", "char", "varbinary", "binary" }.Contains(this.DataType))
             {
-                datetype = string.Format(CultureInfo.InvariantCulture, "({0})", this.CharLength);
+                datetype = string.Format(CultureInfo.InvariantCulture, "({0})", this.CharLength == -1 ? (object)"max" : this.CharLength);
             }            
 
             // Placeholders are used out of order: the identity clause {4} comes before the
@@ -265,7 +266,7 @@ namespace Rendazo.ApplicationModel.Update.Objects
                 this.DataType,
                 datetype,
                 this.Nullable ? "NULL" : "NOT NULL",
-                this.Identity ? "IDENTITY(" + this.IdentityStart.ToString() + "," + this.IdentityStep.ToString() + ")" : string.Empty);
+                this.Identity ? "IDENTITY(" + (this.IdentityStart ?? 1).ToString(CultureInfo.InvariantCulture) + "," + (this.IdentityStep ?? 1).ToString(CultureInfo.InvariantCulture) + ")" : string.Empty);
         }
         
         /// <summary>
@@ -411,8 +412,10 @@ namespace Rendazo.ApplicationModel.Update.Objects
             // Now add a new column with the newname
             this.Name = newName;
             // The new column is first added as nullable because existing rows have no value for it
-            // until the UPDATE below copies the data across.
+            // until the UPDATE below copies the data across. It is added without identity, as in
+            // RemoveIdentity: a table holds one identity column only, and its values can't be set.
             this.Nullable = true;
+            this.Identity = false;
             this.AddColumn();
 
             // Remember this may not work with all tables. For instance the schema af tables may
@@ -534,11 +537,12 @@ namespace Rendazo.ApplicationModel.Update.Objects
                 case "System.Data.SqlClient":
                     if (!string.IsNullOrEmpty(this.Parent.DBSchema))
                     {
-                        // Get column
+                        // Get column; the table is named with its schema, which need not be the
+                        // connection's default.
                         sql = "SELECT [COLUMN_NAME], [ORDINAL_POSITION], [IS_NULLABLE], [DATA_TYPE], [CHARACTER_MAXIMUM_LENGTH], [NUMERIC_PRECISION], [NUMERIC_SCALE], "
-                            + "COLUMNPROPERTY(object_id(TABLE_NAME), COLUMN_NAME, 'IsIdentity') AS IS_IDENTITY, "
-                            + "CASE COLUMNPROPERTY(object_id(TABLE_NAME), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_SEED('{0}') ELSE NULL END AS IDENTITY_SEED, "
-                            + "CASE COLUMNPROPERTY(object_id(TABLE_NAME), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_INCR('{0}') ELSE NULL END AS IDENTITY_STEP "
+                            + "COLUMNPROPERTY(object_id(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'IsIdentity') AS IS_IDENTITY, "
+                            + "CASE COLUMNPROPERTY(object_id(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_SEED(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) ELSE NULL END AS IDENTITY_SEED, "
+                            + "CASE COLUMNPROPERTY(object_id(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_INCR(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) ELSE NULL END AS IDENTITY_STEP "
                             + "FROM [INFORMATION_SCHEMA].[COLUMNS] WHERE [TABLE_NAME] = '{0}' AND [COLUMN_NAME] = '{1}' AND [TABLE_SCHEMA] = '{2}';";
                     }
                     else

@@ -104,9 +104,9 @@ namespace Rendazo.ApplicationModel.Update.Objects
                 case "System.Data.SqlClient":
                     if (!string.IsNullOrEmpty(Parent.DBSchema))
                     {
-                        // Only the referencing table gets the schema prefix; the referenced table
-                        // in REFERENCES stays unqualified.
-                        result = string.Format(CultureInfo.InvariantCulture, "ALTER TABLE [{5}].[{0}] ADD CONSTRAINT [{1}] FOREIGN KEY ([{2}]) REFERENCES [{3}]([{4}]) ON DELETE NO ACTION ON UPDATE NO ACTION;", this.FKTable, this._name, this.FKColumn, this.PKTable, this.PKColumn, this.Parent.DBSchema);
+                        // The referenced table is looked up in the same schema as the referencing
+                        // one.
+                        result = string.Format(CultureInfo.InvariantCulture, "ALTER TABLE [{5}].[{0}] ADD CONSTRAINT [{1}] FOREIGN KEY ([{2}]) REFERENCES [{5}].[{3}]([{4}]) ON DELETE NO ACTION ON UPDATE NO ACTION;", this.FKTable, this._name, this.FKColumn, this.PKTable, this.PKColumn, this.Parent.DBSchema);
                     }
                     else
                     {
