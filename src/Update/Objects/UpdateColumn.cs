@@ -540,9 +540,9 @@ namespace Rendazo.ApplicationModel.Update.Objects
                         // Get column; the table is named with its schema, which need not be the
                         // connection's default.
                         sql = "SELECT [COLUMN_NAME], [ORDINAL_POSITION], [IS_NULLABLE], [DATA_TYPE], [CHARACTER_MAXIMUM_LENGTH], [NUMERIC_PRECISION], [NUMERIC_SCALE], "
-                            + "COLUMNPROPERTY(object_id(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'IsIdentity') AS IS_IDENTITY, "
-                            + "CASE COLUMNPROPERTY(object_id(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_SEED(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) ELSE NULL END AS IDENTITY_SEED, "
-                            + "CASE COLUMNPROPERTY(object_id(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_INCR(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) ELSE NULL END AS IDENTITY_STEP "
+                            + "COLUMNPROPERTY(object_id('[{2}].[{0}]'), COLUMN_NAME, 'IsIdentity') AS IS_IDENTITY, "
+                            + "CASE COLUMNPROPERTY(object_id('[{2}].[{0}]'), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_SEED('[{2}].[{0}]') ELSE NULL END AS IDENTITY_SEED, "
+                            + "CASE COLUMNPROPERTY(object_id('[{2}].[{0}]'), COLUMN_NAME, 'IsIdentity') WHEN 1 THEN IDENT_INCR('[{2}].[{0}]') ELSE NULL END AS IDENTITY_STEP "
                             + "FROM [INFORMATION_SCHEMA].[COLUMNS] WHERE [TABLE_NAME] = '{0}' AND [COLUMN_NAME] = '{1}' AND [TABLE_SCHEMA] = '{2}';";
                     }
                     else
