@@ -37,7 +37,7 @@ namespace Rendazo.ApplicationModel.Controls
         {
             // Result is set before the option's action runs, so the action can read it. A null
             // parameter clears Result and closes the dialog.
-            this.Result = obj as IDialogBoxOption;
+            this.Result = obj;
 
             // Nothing Selected
             if (obj == null)

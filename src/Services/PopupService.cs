@@ -196,8 +196,8 @@ namespace Rendazo.ApplicationModel.Services
         }
         else
         {
-          _window.Height = (args.WindowSize).Height * scaling;
-          _window.Width = (args.WindowSize).Width * scaling;
+          _window.Height = args.WindowSize.Height * scaling;
+          _window.Width = args.WindowSize.Width * scaling;
           _window.ResizeMode = args.CanResize ? System.Windows.ResizeMode.CanResize : System.Windows.ResizeMode.NoResize;
         }
 
@@ -573,8 +573,8 @@ namespace Rendazo.ApplicationModel.Services
       }
       else
       {
-        _window.Height = (args.WindowSize).Height * scaling;
-        _window.Width = (args.WindowSize).Width * scaling;
+        _window.Height = args.WindowSize.Height * scaling;
+        _window.Width = args.WindowSize.Width * scaling;
         _window.ResizeMode = args.CanResize ? System.Windows.ResizeMode.CanResize : System.Windows.ResizeMode.NoResize;
       }
 

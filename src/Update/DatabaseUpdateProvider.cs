@@ -36,7 +36,7 @@ public class DatabaseUpdateProvider<T> where T : IDatabaseUpdate
 	{
 		IDataParameter parameter = command.CreateParameter();
 		parameter.ParameterName = name;
-		parameter.Value = value ?? (object)DBNull.Value;
+		parameter.Value = value ?? DBNull.Value;
 		command.Parameters.Add(parameter);
 	}
 
