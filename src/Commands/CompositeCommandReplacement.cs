@@ -42,15 +42,15 @@ namespace Rendazo.ApplicationModel.Commands
         bool ICommand.CanExecute(object parameter)
         {
             // With no subcommands this stays false, so an empty composite can never execute.
-            var commandsSend = false;
+            var hasSubcommands = false;
             foreach (ICommand command in Subcommands)
             {
-                commandsSend = true;
+                hasSubcommands = true;
                 if (!command.CanExecute(parameter))
                     return false;
             }
 
-            return commandsSend;
+            return hasSubcommands;
         }
 
         public void Execute(object parameter)

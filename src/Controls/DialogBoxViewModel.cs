@@ -33,28 +33,28 @@ namespace Rendazo.ApplicationModel.Controls
             return true;
         }
 
-        private void SelectOption_Executed(IDialogBoxOption obj)
+        private void SelectOption_Executed(IDialogBoxOption option)
         {
             // Result is set before the option's action runs, so the action can read it. A null
             // parameter clears Result and closes the dialog.
-            this.Result = obj;
+            this.Result = option;
 
             // Nothing Selected
-            if (obj == null)
+            if (option == null)
             {
                 this.ClosePopupService(true);
                 return;
             }
 
-            if (obj.SelectionAction != null)
+            if (option.SelectionAction != null)
             {
                 // The action runs before any close, while the dialog is still open.
-                obj.SelectionAction();
+                option.SelectionAction();
             }
 
             // With CloseOnSelection false the dialog stays open, and Result keeps the last option
             // picked.
-            if (obj.CloseOnSelection == true)
+            if (option.CloseOnSelection == true)
             {
                 this.ClosePopupService(true);
             }

@@ -48,10 +48,10 @@ namespace Rendazo.ApplicationModel.DbProviderFactoryRepository
             return factory;
         }
 
-        private static Type TypeResolver(System.Reflection.Assembly assembly, string s, bool arg3)
+        private static Type TypeResolver(System.Reflection.Assembly assembly, string typeName, bool ignoreCase)
         {
             // A type name without an assembly part comes with no assembly and stays unresolved.
-            return assembly?.GetType(s);
+            return assembly?.GetType(typeName);
         }
 
         private static System.Reflection.Assembly AssemblyResolver(System.Reflection.AssemblyName assemblyName)

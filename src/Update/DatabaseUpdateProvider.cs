@@ -191,13 +191,13 @@ public class DatabaseUpdateProvider<T> where T : IDatabaseUpdate
 
 	public bool UpdateDatabase()
 	{
-		IList<Updater> updater = this._updateObject.IdentifyUpdates();
-		if (updater == null)
+		IList<Updater> updates = this._updateObject.IdentifyUpdates();
+		if (updates == null)
 		{
 			return true; // values the same, do nothing
 		}
 
-		return this.ExecuteUpdates(updater);
+		return this.ExecuteUpdates(updates);
 	}
 
 	public bool Update
@@ -205,8 +205,8 @@ public class DatabaseUpdateProvider<T> where T : IDatabaseUpdate
 		get
 		{
 			// Each getter queries the database again through IdentifyUpdates.
-			IList<Updater> updater = this._updateObject.IdentifyUpdates();
-			return ((updater != null) && (updater.Count > 0));
+			IList<Updater> updates = this._updateObject.IdentifyUpdates();
+			return ((updates != null) && (updates.Count > 0));
 		}
 	}
 
